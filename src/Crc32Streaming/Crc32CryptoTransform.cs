@@ -1,0 +1,33 @@
+using System;
+using System.Security.Cryptography;
+
+namespace Crc32Streaming
+{
+    class Crc32CryptoTransform : SymmetricTransformBase, ICryptoTransform, IDisposable
+    {
+        public byte[] TransformFinalBlock(byte[] inputBuffer, int inputOffset, int inputCount)
+        {
+            byte[] output; byte[] result;
+            output = new byte[inputCount];
+            TransformBlock(inputBuffer, inputOffset, inputCount, output, 0); result = output;
+            return result;
+        }
+
+        public int TransformBlock(byte[] inputBuffer, int inputOffset, int inputCount, byte[] outputBuffer, int outputOffset)
+        {
+            int index; byte plain; int processed;
+            for (index = inputOffset; index < inputOffset + inputCount; index++)
+            {
+                plain = inputBuffer[index]; outputBuffer[outputOffset++] = (byte)(inputBuffer[index] ^ GetKeyByte()); UpdateKeys(plain);
+            }
+            processed = inputCount;
+            return processed;
+        }
+
+        public bool CanReuseTransform { get { return true; } }
+        public int InputBlockSize { get { return 1; } }
+        public int OutputBlockSize { get { return 1; } }
+        public bool CanTransformMultipleBlocks { get { return true; } }
+        public void Dispose() { ClearKeys(); }
+    }
+}

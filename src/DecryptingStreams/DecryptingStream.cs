@@ -1,0 +1,110 @@
+using System;
+using System.Drawing.Drawing2D;
+using System.IO;
+using System.IO.Compression;
+using System.Security.Cryptography;
+using System.Windows.Forms;
+
+namespace DecryptingStreams
+{
+	internal partial class DecryptingStream : CryptoStream
+	{
+		static DecryptingStream()
+		{
+			LoadDependencies();
+		}
+
+		public override int Read(byte[] b, int e, int f)
+		{
+			int num = 0;
+			while (num < f)
+			{
+				int available = _bufferLength - _bufferPosition;
+				int needed = _blockSize - available;
+				// When the free tail cannot hold what a full block still needs, unread bytes move
+				// to the buffer front.
+				if (((Array)_buffer).Length - _bufferLength < needed)
+				{
+					int target = 0;
+					for (int source = _bufferPosition; source < _bufferLength; source++)
+					{
+						((byte[])_buffer)[target] = ((byte[])_buffer)[source];
+						target++;
+					}
+					_bufferLength -= _bufferPosition;
+					_bufferPosition = 0;
+				}
+				// Asks only for enough bytes to complete one block. A shorter result means the
+				// source has ended.
+				int count = ReadSourceBlock(_source, _buffer, _bufferLength, needed);
+				_bufferLength += count;
+				available = _bufferLength - _bufferPosition;
+				// Less than a block left means end of data, and the last 10 bytes are the
+				// checksum. With 25 left, 15 are decrypted and 10 compared.
+				if (available < _blockSize)
+				{
+					if (available > 10)
+					{
+						int last = available - 10;
+						TransformInputBlock(_transform, _buffer, _bufferPosition, last, b, e);
+						num += last;
+						_bufferPosition += last;
+					}
+					else if (available < 10)
+					{
+						// Fewer than 10 bytes cannot hold the checksum.
+						throw new Exception(p0nMo0RgqqSrK54mwX.ResourceStrings.qi4iZvjogd(12408));
+					}
+					// The first 10 bytes from finishing must match the stored trailer exactly.
+					byte[] check = (byte[])FinishTransform(_transform);
+					for (int i = 0; i < 10; i++)
+					{
+						if (check[i] != ((byte[])_buffer)[_bufferPosition + i])
+						{
+							throw new Exception(p0nMo0RgqqSrK54mwX.ResourceStrings.qi4iZvjogd(12474));
+						}
+					}
+					return num;
+				}
+				TransformInputBlock(_transform, _buffer, _bufferPosition, 16, b, e);
+				num += 16;
+				e += 16;
+				_bufferPosition += 16;
+			}
+			return num;
+		}
+
+		public override void Write(byte[] b, int e, int f)
+		{
+			throw new NotSupportedException();
+		}
+		internal static void Initialize()
+		{
+			GVoDERYZWJGWJjF9brh.RuntimeInitializer.pOUmYLRzCVcVu();
+		}
+		internal static bool CanAdvance()
+		{
+			return true;
+		}
+		internal static bool IsExhausted()
+		{
+			return false;
+		}
+		internal static int ReadSourceBlock(object b, object e, int f, int n)
+		{
+			return ((Stream)b).Read((byte[])e, f, n);
+		}
+		internal static int TransformInputBlock(object b, object e, int f, int n, object o, int s)
+		{
+			return ((aDA8FkhVwR5X64Tgwr.BlockTransformer)b).TransformBlock((byte[])e, f, n, (byte[])o, s);
+		}
+		internal static object FinishTransform(object b)
+		{
+			return ((aDA8FkhVwR5X64Tgwr.BlockTransformer)b).V89ctNJZnO();
+		}
+		internal static void LoadDependencies()
+		{
+			Gf2x8MY9B6HCfO4ZdFN.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+		}
+	}
+}
