@@ -40,15 +40,20 @@ namespace DecryptingStreams
 				_bufferLength += count;
 				available = _bufferLength - _bufferPosition;
 				// Less than a block left means end of data, and the last 10 bytes are the
-				// checksum. With 25 left, 15 are decrypted and 10 compared.
+				// checksum. With 25 left, 15 are decrypted and 10 compared; when the caller
+				// asked for fewer, the rest waits for the next Read.
 				if (available < _blockSize)
 				{
 					if (available > 10)
 					{
-						int last = available - 10;
+						int last = Math.Min(available - 10, f - num);
 						TransformInputBlock(_transform, _buffer, _bufferPosition, last, b, e);
 						num += last;
 						_bufferPosition += last;
+						if (available - last > 10)
+						{
+							return num;
+						}
 					}
 					else if (available < 10)
 					{
@@ -66,10 +71,13 @@ namespace DecryptingStreams
 					}
 					return num;
 				}
-				TransformInputBlock(_transform, _buffer, _bufferPosition, 16, b, e);
-				num += 16;
-				e += 16;
-				_bufferPosition += 16;
+				// No more than the caller asked for is decrypted; the rest of the block waits for
+				// the next Read.
+				int step = Math.Min(16, f - num);
+				TransformInputBlock(_transform, _buffer, _bufferPosition, step, b, e);
+				num += step;
+				e += step;
+				_bufferPosition += step;
 			}
 			return num;
 		}

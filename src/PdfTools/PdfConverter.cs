@@ -67,17 +67,23 @@ namespace PdfTools
             if (System.IO.File.Exists(fileUrl))
             {
                 PdfReader reader = new PdfReader(fileUrl);
-                // PDF page numbers start at 1.
-                for (var page = 1; page <= reader.NumberOfPages; page++)
+                try
                 {
-                    // A new strategy is made for each page because it keeps the text it has
-                    // gathered.
-                    ITextExtractionStrategy strategy = new SimpleTextExtractionStrategy();
-                    var currentText = PdfTextExtractor.GetTextFromPage(reader, page, strategy);
-                    currentText = Encoding.UTF8.GetString(Encoding.Convert(Encoding.Default, Encoding.UTF8, Encoding.Default.GetBytes(currentText)));
-                    reText.Append(currentText);
+                    // PDF page numbers start at 1.
+                    for (var page = 1; page <= reader.NumberOfPages; page++)
+                    {
+                        // A new strategy is made for each page because it keeps the text it has
+                        // gathered.
+                        ITextExtractionStrategy strategy = new SimpleTextExtractionStrategy();
+                        var currentText = PdfTextExtractor.GetTextFromPage(reader, page, strategy);
+                        currentText = Encoding.UTF8.GetString(Encoding.Convert(Encoding.UTF8, Encoding.UTF8, Encoding.UTF8.GetBytes(currentText)));
+                        reText.Append(currentText);
+                    }
                 }
-                reader.Close();
+                finally
+                {
+                    reader.Close();
+                }
             }
             return reText.ToString();
         }

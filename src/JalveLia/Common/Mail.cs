@@ -40,14 +40,18 @@ namespace JalveLia.Common
             MailMessage message = new MailMessage(from, to);
             message.Subject = subj;//邮件主题
             message.Body = bodys;//邮件内容
-            // On .NET Framework, Default is the system ANSI code page, so characters outside it
-            // may not survive.
-            message.BodyEncoding = Encoding.Default;//邮件主体的编码集
+            // UTF-8 carries every character of the body, whatever the system code page.
+            message.BodyEncoding = Encoding.UTF8;//邮件主体的编码集
             // The body is treated as HTML, so plain-text line breaks do not show.
             message.IsBodyHtml = true;//邮件是否为Html格式
             message.Priority = MailPriority.Normal;//邮件优先级
             //用SmtpClient对象，发送Email
-            smtpClient.Send(message);
+            // Both are disposed, also when sending throws, so the connection and message close.
+            using (message)
+            using (smtpClient)
+            {
+                smtpClient.Send(message);
+            }
         }
     }
 }
