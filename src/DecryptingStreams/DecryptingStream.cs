@@ -14,10 +14,10 @@ namespace DecryptingStreams
 			LoadDependencies();
 		}
 
-		public override int Read(byte[] b, int e, int f)
+		public override int Read(byte[] buffer, int offset, int count)
 		{
-			int num = 0;
-			while (num < f)
+			int total = 0;
+			while (total < count)
 			{
 				int available = _bufferLength - _bufferPosition;
 				int needed = _blockSize - available;
@@ -36,8 +36,8 @@ namespace DecryptingStreams
 				}
 				// Asks only for enough bytes to complete one block. A shorter result means the
 				// source has ended.
-				int count = ReadSourceBlock(_source, _buffer, _bufferLength, needed);
-				_bufferLength += count;
+				int received = ReadSourceBlock(_source, _buffer, _bufferLength, needed);
+				_bufferLength += received;
 				available = _bufferLength - _bufferPosition;
 				// Less than a block left means end of data, and the last 10 bytes are the
 				// checksum. With 25 left, 15 are decrypted and 10 compared; when the caller
@@ -46,13 +46,13 @@ namespace DecryptingStreams
 				{
 					if (available > 10)
 					{
-						int last = Math.Min(available - 10, f - num);
-						TransformInputBlock(_transform, _buffer, _bufferPosition, last, b, e);
-						num += last;
+						int last = Math.Min(available - 10, count - total);
+						TransformInputBlock(_transform, _buffer, _bufferPosition, last, buffer, offset);
+						total += last;
 						_bufferPosition += last;
 						if (available - last > 10)
 						{
-							return num;
+							return total;
 						}
 					}
 					else if (available < 10)
@@ -69,20 +69,20 @@ namespace DecryptingStreams
 							throw new Exception(p0nMo0RgqqSrK54mwX.ResourceStrings.qi4iZvjogd(12474));
 						}
 					}
-					return num;
+					return total;
 				}
 				// No more than the caller asked for is decrypted; the rest of the block waits for
 				// the next Read.
-				int step = Math.Min(16, f - num);
-				TransformInputBlock(_transform, _buffer, _bufferPosition, step, b, e);
-				num += step;
-				e += step;
+				int step = Math.Min(16, count - total);
+				TransformInputBlock(_transform, _buffer, _bufferPosition, step, buffer, offset);
+				total += step;
+				offset += step;
 				_bufferPosition += step;
 			}
-			return num;
+			return total;
 		}
 
-		public override void Write(byte[] b, int e, int f)
+		public override void Write(byte[] buffer, int offset, int count)
 		{
 			throw new NotSupportedException();
 		}
@@ -98,17 +98,17 @@ namespace DecryptingStreams
 		{
 			return false;
 		}
-		internal static int ReadSourceBlock(object b, object e, int f, int n)
+		internal static int ReadSourceBlock(object source, object buffer, int offset, int count)
 		{
-			return ((Stream)b).Read((byte[])e, f, n);
+			return ((Stream)source).Read((byte[])buffer, offset, count);
 		}
-		internal static int TransformInputBlock(object b, object e, int f, int n, object o, int s)
+		internal static int TransformInputBlock(object transform, object inputBuffer, int inputOffset, int inputCount, object outputBuffer, int outputOffset)
 		{
-			return ((aDA8FkhVwR5X64Tgwr.BlockTransformer)b).TransformBlock((byte[])e, f, n, (byte[])o, s);
+			return ((aDA8FkhVwR5X64Tgwr.BlockTransformer)transform).TransformBlock((byte[])inputBuffer, inputOffset, inputCount, (byte[])outputBuffer, outputOffset);
 		}
-		internal static object FinishTransform(object b)
+		internal static object FinishTransform(object transform)
 		{
-			return ((aDA8FkhVwR5X64Tgwr.BlockTransformer)b).V89ctNJZnO();
+			return ((aDA8FkhVwR5X64Tgwr.BlockTransformer)transform).V89ctNJZnO();
 		}
 		internal static void LoadDependencies()
 		{
