@@ -7,21 +7,20 @@ namespace Crc32Streaming
     {
         public byte[] TransformFinalBlock(byte[] inputBuffer, int inputOffset, int inputCount)
         {
-            byte[] output; byte[] result;
+            byte[] output;
             output = new byte[inputCount];
-            TransformBlock(inputBuffer, inputOffset, inputCount, output, 0); result = output;
-            return result;
+            TransformBlock(inputBuffer, inputOffset, inputCount, output, 0);
+            return output;
         }
 
         public int TransformBlock(byte[] inputBuffer, int inputOffset, int inputCount, byte[] outputBuffer, int outputOffset)
         {
-            int index; byte plain; int processed;
+            int index; byte plain;
             for (index = inputOffset; index < inputOffset + inputCount; index++)
             {
                 plain = inputBuffer[index]; outputBuffer[outputOffset++] = (byte)(inputBuffer[index] ^ GetKeyByte()); UpdateKeys(plain);
             }
-            processed = inputCount;
-            return processed;
+            return inputCount;
         }
 
         public bool CanReuseTransform { get { return true; } }
