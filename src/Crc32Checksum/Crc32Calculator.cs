@@ -7,7 +7,7 @@ namespace Crc32Checksum
     {
         private static ushort[] crc16Table;
 
-        private static void EnsureCharTable()
+        private static void EnsureCrc16Table()
         {
             if (crc16Table != null) { return; }
             crc16Table = new ushort[256];
@@ -53,10 +53,9 @@ namespace Crc32Checksum
         {
             uint crc = 0xffffffff;
             byte current; uint result;
-            string hex;
             if (algorithm != ResourceStrings.GetString(102))
             {
-                EnsureCharTable();
+                EnsureCrc16Table();
             }
             EnsureCrcTable();
             byte[] bytes = (byte[])data;
@@ -66,8 +65,7 @@ namespace Crc32Checksum
                 crc = crc >> 8 & 0xffffff ^ crcTable[(crc ^ current) & 0xff];
             }
             result = crc ^ 0xffffffff;
-            hex = FormatCrcValue(result);
-            return hex;
+            return FormatCrcValue(result);
         }
 
         public static string ComputeTextChecksum(object data, string algorithm = "CRC32", Encoding encoding = null)
@@ -75,7 +73,7 @@ namespace Crc32Checksum
             uint crc = 0xffffffff;
             if (algorithm != ResourceStrings.GetString(102))
             {
-                EnsureCharTable();
+                EnsureCrc16Table();
             }
             EnsureCrcTable();
             if (encoding == null) { encoding = Encoding.Default; }
@@ -86,8 +84,7 @@ namespace Crc32Checksum
                 crc = crc >> 8 & 0xffffff ^ crcTable[(crc ^ current) & 0xff];
             }
             uint result = crc ^ 0xffffffff;
-            string hex = FormatCrcValue(result);
-            return hex;
+            return FormatCrcValue(result);
         }
     }
 }
