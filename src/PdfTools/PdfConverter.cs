@@ -76,7 +76,6 @@ namespace PdfTools
                         // gathered.
                         ITextExtractionStrategy strategy = new SimpleTextExtractionStrategy();
                         var currentText = PdfTextExtractor.GetTextFromPage(reader, page, strategy);
-                        currentText = Encoding.UTF8.GetString(Encoding.Convert(Encoding.UTF8, Encoding.UTF8, Encoding.UTF8.GetBytes(currentText)));
                         reText.Append(currentText);
                     }
                 }
